@@ -1,0 +1,73 @@
+namespace ReaderAPI.UHF.Entity
+{
+    /// <summary>
+    /// 操作GPIO的信息类
+    /// </summary>
+    class GPIOInfo
+    {
+
+        /// <summary>
+        /// 是否包含操作GPIO的命令
+        /// </summary>
+        private int controlWork;
+
+        /// <summary>
+        /// 操作GPIO的命令的发送内容
+        /// </summary>
+        private byte[] data;
+
+        /// <summary>
+        /// 操作GPIO的命令的发送全部内容
+        /// </summary>
+        private byte[] fullData;
+
+        /// <summary>
+        /// 是否包含操作GPIO的命令
+        /// </summary>
+        public int ControlWork
+        {
+            get
+            {
+                return controlWork;
+            }
+
+            set
+            {
+                controlWork = value;
+            }
+        }
+
+
+        /// <summary>
+        /// 操作GPIO的命令的发送内容
+        /// </summary>
+        public byte[] Data
+        {
+            get
+            {
+                return data;
+            }
+
+            set
+            {
+                data = value;
+            }
+        }
+
+        /// <summary>
+        /// 操作GPIO的命令的发送全部内容
+        /// </summary>
+        public byte[] FullData
+        {
+            get
+            {
+                return fullData;
+            }
+
+            set
+            {
+                fullData = value;
+            }
+        }
+    }
+}
