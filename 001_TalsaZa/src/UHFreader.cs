@@ -124,6 +124,7 @@ namespace TalsaZa
             {
                 Socket cons = (Socket)ar.AsyncState;
                 cons.EndConnect(ar);
+                Connect_Lable = 2; //  表示网口连接
                 connectDone.Set();
 
                 if(getConnectHandler != null)

@@ -6,7 +6,7 @@ using ReaderAPI.UHF.ParseData;
 
 namespace ReaderAPI.UHF.Abstracts
 {
-	public abstract class UHFURA4 : UHFURAxBase
+	public abstract class UHFURA4 : UHFURAxBase, IUHFURA4
 	{
 		/// <summary>
 		/// GPO1打开或关闭 GPO是应用层命名，输出输

@@ -718,6 +718,12 @@ namespace ReaderAPI.UHF.Base
 		}
 
 
+		/// <summary>
+		/// 启动升级Tcp服务程序
+		/// </summary>
+		/// <returns>成功返回true, 否则返回false</returns>
+		public abstract bool StartUpgradeTcpService();
+
 		internal bool SendUpgradeFileSizeAndMd5(long fileLen, string hexMd5)
 		{
 			byte[] cmd = iuhfProtocolParseAx.UpgradeFileSizeAndMd5SendData(fileLen, DataConvert.HexStringToByteArray(hexMd5));

@@ -1329,6 +1329,26 @@ namespace ReaderAPI.UHF.ParseData
             return tag;
         }
 
+        public virtual byte[] SetBeepSendData(bool IsOpen)
+        {
+            return null;
+        }
+
+        public virtual bool ParseSetBeepData(UHFDataHandleBase.CMDInfo cmdinfo)
+        {
+            return false;
+        }
+
+        public virtual byte[] GetBeepSendData()
+        {
+            return null;
+        }
+
+        public virtual int ParseGetBeepData(UHFDataHandleBase.CMDInfo cmdinfo)
+        {
+            return -1;
+        }
+
         public byte[] CalibrationVoltageSendData()
         {
             byte[] datas = new byte[1];

@@ -39,11 +39,10 @@ namespace ReaderAPI.UHF.ParseData
             if (cmdinfo == null)
                 return false;
             byte[] data = cmdinfo.data;
-            if (data != null && data.Length > 0)
+            if (data != null && data.Length >= 2)
             {
-                // Only a first byte of 0x01 counts as success. An empty reply or any other value
-                // gives false.
-                if (data[0] == 0x01)
+                // The reply echoes the 0x07 subcommand, then 0x01 for success.
+                if (data[0] == 0x07 && data[1] == 0x01)
                     return true;
             }
             return false;
