@@ -182,7 +182,7 @@ namespace TalsaZa
             command[2] = 1;                     //数据长度
             command[3] = 0x70;                  //命令码---获取阅读器信息
             command[4] = 0;                     //操作字符----获取模块名称
-            command[5] = (byte)(command[3] ^ command[4]);
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
             command[6] = (byte)0x0D;        //结束字符
 
             DataSend(command, 0, command.Length);  //数据发送
@@ -225,7 +225,7 @@ namespace TalsaZa
             command[2] = 1;
             command[3] = 0x70;
             command[4] = 0x01;                  //操作字符----获取模块硬件版本号
-            command[5] = (byte)(command[3] ^ command[4]);
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
             command[6] = (byte)0x0D;
 
             DataSend(command, 0, command.Length);
@@ -266,7 +266,7 @@ namespace TalsaZa
             command[2] = 1;
             command[3] = 0x70;
             command[4] = 0x02;              //操作字符----获取模块固件版本号
-            command[5] = (byte)(command[3] ^ command[4]);
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
             command[6] = (byte)0x0D;
 
             DataSend(command, 0, command.Length);
@@ -307,7 +307,7 @@ namespace TalsaZa
             command[2] = 1;
             command[3] = 0x70;
             command[4] = 0x03;                  //操作字符----获取主板硬件版本号
-            command[5] = (byte)(command[3] ^ command[4]);
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
             command[6] = (byte)0x0D;
 
             DataSend(command, 0, command.Length);
@@ -349,7 +349,7 @@ namespace TalsaZa
                 command[2] = 1;
                 command[3] = 0x70;
                 command[4] = 0x04;                  //操作字符----获取主板固件版本号
-                command[5] = (byte)(command[3] ^ command[4]);
+                command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
                 command[6] = (byte)0x0D;
 
                 DataSend(command, 0, command.Length);
@@ -390,7 +390,7 @@ namespace TalsaZa
                 command[2] = 1;
                 command[3] = 0x70;
                 command[4] = 0x06;                  //操作字符----主板生产日期国家，获得阅读器生产日期（不适用手持机）
-                command[5] = (byte)(command[3] ^ command[4]);
+                command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
                 command[6] = (byte)0x0D;
 
                 DataSend(command, 0, command.Length);
@@ -578,7 +578,7 @@ namespace TalsaZa
             command[2] = 1;                     //帧长度
             command[3] = 0x71;                  //命令码---获取天线工作时间
             command[4] = 1;                     //送出天线口数量
-            command[5] = (byte)(command[3] ^ command[4]);//校验位
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);//校验位
             command[6] = (byte)0x0D;            //结束字符
 
             DataSend(command, 0, command.Length);  //数据发送
@@ -617,7 +617,7 @@ namespace TalsaZa
             command[2] = 1;
             command[3] = 0x71;
             command[4] = 2;
-            command[5] = (byte)(command[3] ^ command[4]);
+            command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
             command[6] = (byte)0x0D;
 
             DataSend(command, 0, command.Length);//发送流程
