@@ -55,7 +55,7 @@ namespace ReaderSim
         private const int UpgradeChunk = 10240;
         private readonly A4Device dev;
         private readonly List<byte> buf = new List<byte>();
-        private volatile bool streaming;
+        private volatile object stream;             // the running continuous inventory, or null
         private long upgradeLength = -1;                 // while raw upgrade data is expected
         private byte[] upgradeMd5;
         private MemoryStream upgradeData;
@@ -183,7 +183,7 @@ namespace ReaderSim
                     break;
                 case 0x82: StartStream(); break;
                 case 0x8C:
-                    streaming = false;
+                    stream = null;
                     Send(reply, 0x01);
                     break;
                 case 0x84:
@@ -223,14 +223,15 @@ namespace ReaderSim
         /// <summary>Tag frames 0x83 every 50 ms until 0x8C.</summary>
         private void StartStream()
         {
-            streaming = true;
+            object me = new object();
+            stream = me;
             new Thread(() =>
             {
-                while (streaming && !link.Closed)
+                while (stream == me && !link.Closed)
                 {
                     lock (dev.Lock)
                     {
-                        if (!streaming) break;
+                        if (stream != me) break;
                         byte ant = dev.NextAntenna();
                         foreach (Tag t in Inventoried()) Send(0x83, TagData(t, ant));
                     }

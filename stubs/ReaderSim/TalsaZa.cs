@@ -64,7 +64,7 @@ namespace ReaderSim
         private readonly List<byte> buf = new List<byte>();
         private readonly Timer idle;
         private Timer heartbeat;
-        private volatile int streamCmd;             // 0x11, 0xA1 or 0xA3 while a continuous inventory runs
+        private volatile object stream;             // the running continuous inventory, or null
 
         public TalsaZaSession(Link link, TalsaZaDevice dev) : base(link)
         {
@@ -267,7 +267,7 @@ namespace ReaderSim
                     StartStream(cmd, p);
                     break;
                 case 0x12:
-                    streamCmd = 0;
+                    stream = null;
                     Reply(cmd, OK);
                     break;
                 case 0xA2:
@@ -362,14 +362,15 @@ namespace ReaderSim
         /// <summary>Tag frames every 30 ms until 0x12: 0x01 for a plain inventory, else the command's own.</summary>
         private void StartStream(byte cmd, byte[] p)
         {
-            streamCmd = cmd;
+            object me = new object();
+            stream = me;
             new Thread(() =>
             {
-                while (streamCmd == cmd && !link.Closed)
+                while (stream == me && !link.Closed)
                 {
                     lock (dev.Lock)
                     {
-                        if (streamCmd != cmd) break;
+                        if (stream != me) break;
                         byte ant = dev.NextAntenna();
                         if (cmd == 0x11)
                         {
