@@ -55,7 +55,6 @@ namespace ReaderSim
         private const int UpgradeChunk = 10240;
         private readonly A4Device dev;
         private readonly List<byte> buf = new List<byte>();
-        private volatile object stream;             // the running continuous inventory, or null
         private long upgradeLength = -1;                 // while raw upgrade data is expected
         private byte[] upgradeMd5;
         private MemoryStream upgradeData;
@@ -183,7 +182,7 @@ namespace ReaderSim
                     break;
                 case 0x82: StartStream(); break;
                 case 0x8C:
-                    stream = null;
+                    StopStream();
                     Send(reply, 0x01);
                     break;
                 case 0x84:
@@ -223,21 +222,11 @@ namespace ReaderSim
         /// <summary>Tag frames 0x83 every 50 ms until 0x8C.</summary>
         private void StartStream()
         {
-            object me = new object();
-            stream = me;
-            new Thread(() =>
+            StartStream(dev.Lock, 50, () =>
             {
-                while (stream == me && !link.Closed)
-                {
-                    lock (dev.Lock)
-                    {
-                        if (stream != me) break;
-                        byte ant = dev.NextAntenna();
-                        foreach (Tag t in Inventoried()) Send(0x83, TagData(t, ant));
-                    }
-                    Thread.Sleep(50);
-                }
-            }) { IsBackground = true }.Start();
+                byte ant = dev.NextAntenna();
+                foreach (Tag t in Inventoried()) Send(0x83, TagData(t, ant));
+            });
         }
 
         /// <summary>

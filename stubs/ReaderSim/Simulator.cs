@@ -61,6 +61,32 @@ namespace ReaderSim
         }
 
         public abstract void OnData(byte[] data);
+
+        private volatile object stream;             // the running continuous inventory, or null
+
+        /// <summary>Runs a round under the device lock every intervalMs until StopStream or a newer StartStream.</summary>
+        protected void StartStream(object deviceLock, int intervalMs, Action round)
+        {
+            object me = new object();
+            stream = me;
+            new Thread(() =>
+            {
+                while (stream == me && !link.Closed)
+                {
+                    lock (deviceLock)
+                    {
+                        if (stream != me) break;
+                        round();
+                    }
+                    Thread.Sleep(intervalMs);
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        protected void StopStream()
+        {
+            stream = null;
+        }
     }
 
     public class Simulator : IDisposable

@@ -64,7 +64,6 @@ namespace ReaderSim
         private readonly List<byte> buf = new List<byte>();
         private readonly Timer idle;
         private Timer heartbeat;
-        private volatile object stream;             // the running continuous inventory, or null
 
         public TalsaZaSession(Link link, TalsaZaDevice dev) : base(link)
         {
@@ -267,7 +266,7 @@ namespace ReaderSim
                     StartStream(cmd, p);
                     break;
                 case 0x12:
-                    stream = null;
+                    StopStream();
                     Reply(cmd, OK);
                     break;
                 case 0xA2:
@@ -362,28 +361,18 @@ namespace ReaderSim
         /// <summary>Tag frames every 30 ms until 0x12: 0x01 for a plain inventory, else the command's own.</summary>
         private void StartStream(byte cmd, byte[] p)
         {
-            object me = new object();
-            stream = me;
-            new Thread(() =>
+            StartStream(dev.Lock, 30, () =>
             {
-                while (stream == me && !link.Closed)
+                byte ant = dev.NextAntenna();
+                if (cmd == 0x11)
                 {
-                    lock (dev.Lock)
-                    {
-                        if (stream != me) break;
-                        byte ant = dev.NextAntenna();
-                        if (cmd == 0x11)
-                        {
-                            foreach (Tag t in Selected(p, 2)) Reply(0x01, OK, TagRecord(t, ant));
-                        }
-                        else
-                        {
-                            foreach (byte[] r in AccessRound(cmd, p, ant)) Reply(cmd, OK, r);
-                        }
-                    }
-                    Thread.Sleep(30);
+                    foreach (Tag t in Selected(p, 2)) Reply(0x01, OK, TagRecord(t, ant));
                 }
-            }) { IsBackground = true }.Start();
+                else
+                {
+                    foreach (byte[] r in AccessRound(cmd, p, ant)) Reply(cmd, OK, r);
+                }
+            });
         }
 
         /// <summary>
