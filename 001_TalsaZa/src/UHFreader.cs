@@ -907,6 +907,7 @@ namespace TalsaZa
                                 x <<= 8; x += Frame_buffer[j].Data[k * 3 + 7];
                                 value[k] = ((float)x) / 1000.0f;
                             }
+                            Frame_buffer.RemoveAt(j);
                             return value;
                             #endregion
                         }
@@ -1038,6 +1039,7 @@ namespace TalsaZa
                             }
 
                             value.IsBelievable = true;
+                            Frame_buffer.RemoveAt(j);
                             return value;
                             #endregion
                         }
@@ -2038,7 +2040,7 @@ namespace TalsaZa
                         if (Frame_buffer[j].Data[4] == 0x00)
                         {
                             int temp1 = Frame_buffer[j].Data[5];
-                            if (temp1 > 0x7F) temp1 -= 0x80;
+                            if (temp1 > 0x7F) temp1 -= 0x100;
                             Frame_buffer.RemoveAt(j);
                             return temp1;
                         }

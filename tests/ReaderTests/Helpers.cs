@@ -22,9 +22,9 @@ namespace ReaderTests
         public const string Kill2 = "87654321";
 
         /// <summary>Tag 1 has a TID and USER words; tag 2 has access and kill passwords.</summary>
-        public static Simulator StartSim(string protocol, string serialPath = null)
+        public static Simulator StartSim(string protocol, string serialPath = null, int temperature = 41)
         {
-            SimOptions options = new SimOptions { Protocol = protocol, SerialPath = serialPath, Rssi = -55, Temperature = 41 };
+            SimOptions options = new SimOptions { Protocol = protocol, SerialPath = serialPath, Rssi = -55, Temperature = temperature };
             options.Tags.Add(Epc1 + ":" + Tid1 + ":" + User1);
             options.Tags.Add(Epc2 + ":::" + Access2 + ":" + Kill2);
             return Simulator.Start(options);

@@ -124,6 +124,8 @@ namespace ReaderTests
             Assert.False(reader.SetFrequency(new float[] { 1000f }));
             Assert.True(reader.SetFrequency(new float[] { 920.125f, 921.375f, 924.5f }));
             Assert.Equal(new float[] { 920.125f, 921.375f, 924.5f }, reader.GetFrequency());
+            Assert.True(reader.SetFrequency(new float[] { 866.3f, 867.9f }));
+            Assert.Equal(new float[] { 866.3f, 867.9f }, reader.GetFrequency());
         }
 
         [Fact]
@@ -135,6 +137,8 @@ namespace ReaderTests
             Region r = reader.GetRegion();
             Assert.Equal(3, r.Num);
             Assert.Equal("Europe", r.Str);
+            Assert.True(reader.SetRegion(10));
+            Assert.Equal("Japan", reader.GetRegion().Str);
         }
 
         [Fact]
@@ -208,6 +212,13 @@ namespace ReaderTests
         {
             Assert.Equal(555, reader.GetTemperature());
             Assert.Equal(41, Connected().GetTemperature());
+            using (Simulator cold = StartSim("talsaza", temperature: -12))
+            {
+                UHFreader other = new UHFreader();
+                Assert.True(other.NetConnect("127.0.0.1", cold.Port));
+                Assert.Equal(-12, other.GetTemperature());
+                other.Disconnect();
+            }
         }
 
         [Fact]
