@@ -158,7 +158,10 @@ namespace ReaderSim
                 case 0x2A: Send(reply, 0x01, dev.AntennaMask); break;
                 case 0x2C: dev.FrequencyMode = p[1]; Send(reply, 0x01); break;
                 case 0x2E: Send(reply, 0x01, dev.FrequencyMode); break;
-                case 0x34: Send(reply, 0x01, (byte)(dev.Temperature * 100 >> 8), (byte)(dev.Temperature * 100)); break;
+                case 0x34:
+                    int hundredths = dev.Temperature * 100 + (dev.Temperature < 0 ? 0xFFFF : 0);    // below zero: 0xFFFF less hundredths, as the RSSI
+                    Send(reply, 0x01, (byte)(hundredths >> 8), (byte)hundredths);
+                    break;
                 case 0x52: dev.RFLink = p[2]; Send(reply, 0x01); break;
                 case 0x54: Send(reply, 0x01, 0x01, dev.RFLink); break;
                 case 0x5C: dev.FastId = p[0]; Send(reply, 0x01); break;

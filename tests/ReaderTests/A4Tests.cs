@@ -34,6 +34,17 @@ namespace ReaderTests
             return reader;
         }
 
+        /// <summary>A short continuous inventory: the reader acknowledges each antenna blink with a 0xA2 frame that nobody reads.</summary>
+        private void InventoryBriefly()
+        {
+            int seen = 0;
+            reader.InventoryTagEvent += (d, e) => Interlocked.Increment(ref seen);
+            Assert.True(reader.StartInventory());
+            Thread.Sleep(600);
+            Assert.True(reader.StopInventory());
+            Assert.True(seen > 0);
+        }
+
         private static FilterEntity EpcFilter(string epc)
         {
             return new FilterEntity(1, 32, epc.Length * 4, epc);
@@ -151,6 +162,7 @@ namespace ReaderTests
         public void A07_SetsTheBeeperAndDrivesTheBuzzer()
         {
             Connected();
+            InventoryBriefly();
             Assert.True(reader.SetBeep(false));
             Assert.Equal(0, reader.GetBeep());
             Assert.True(reader.SetBeep(true));
@@ -187,6 +199,13 @@ namespace ReaderTests
         public void A11_ReadsTheTemperature()
         {
             Assert.Equal(41, Connected().GetTemperature());
+            using (Simulator cold = StartSim("a4", temperature: -12))
+            {
+                UHFURA4Network other = new UHFURA4Network();
+                Assert.True(other.Connect("127.0.0.1", cold.Port));
+                Assert.Equal(-12, other.GetTemperature());
+                other.DisConnect();
+            }
         }
 
         [Fact]
@@ -278,7 +297,9 @@ namespace ReaderTests
         [Fact]
         public void A20_Reboots()
         {
-            Assert.True(Connected().DeviceReboot());
+            Connected();
+            InventoryBriefly();
+            Assert.True(reader.DeviceReboot());
         }
 
         [Fact]

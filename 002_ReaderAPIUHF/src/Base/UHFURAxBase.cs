@@ -71,7 +71,7 @@ namespace ReaderAPI.UHF.Base
 		/// <returns>重启成功返回true, 否则返回false</returns>
 		public bool DeviceReboot()
 		{
-			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.GetAndroidDeviceRebootSendData());
+			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.GetAndroidDeviceRebootSendData(), 0X29, TimeOut);
 			return iuhfProtocolParseAx.ParseAndroidDeviceRebootData(cmd);
 		}
 
@@ -346,7 +346,7 @@ namespace ReaderAPI.UHF.Base
 		/// <returns>成功返回true, 否则返回false</returns>
 		public override bool SetBeep(bool IsOpen)
 		{
-			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.SetBeepSendData(IsOpen));
+			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.SetBeepSendData(IsOpen), 0X07, TimeOut);
 			return iuhfProtocolParse.ParseSetBeepData(cmd);
 		}
 
@@ -356,7 +356,7 @@ namespace ReaderAPI.UHF.Base
 		/// <returns>小于0失败，0关闭，1打开</returns>
 		public override int GetBeep()
 		{
-			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.GetBeepSendData());
+			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.GetBeepSendData(), 0X08, TimeOut);
 			return iuhfProtocolParse.ParseGetBeepData(cmd);
 		}
 
@@ -375,7 +375,7 @@ namespace ReaderAPI.UHF.Base
 		/// <returns>成功返回true, 否则返回false</returns>
 		public bool BuzzerOff()
 		{
-			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.SetBuzzerOnOfAndroidSendData(0));
+			UHFDataHandleBase.CMDInfo cmd = SendAndReceiveCmd(iuhfProtocolParseAx.SetBuzzerOnOfAndroidSendData(0), 0X0D, TimeOut);
 			return iuhfProtocolParseAx.ParseSetBuzzerOnOfAndroidData(cmd);
 		}
 
