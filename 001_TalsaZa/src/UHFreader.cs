@@ -67,6 +67,7 @@ namespace TalsaZa
                     if (ClientSocket.Connected == false)
                     {
                         IPAddress ip = IPAddress.Parse(IP);
+                        ClientSocket.Close();
                         ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                         IPEndPoint ipPort = new IPEndPoint(ip, Port);
                         ClientSocket.BeginConnect(ipPort, null, null);
@@ -77,7 +78,7 @@ namespace TalsaZa
 
             }
             catch
-            { }
+            { return false; }
             //判断IP，端口不通的情况下，
             i = 1000;   //等待1000个毫秒
             while (i > 0)
@@ -107,6 +108,7 @@ namespace TalsaZa
                 if (ClientSocket.Connected == false)
                 {
                     IPAddress ip = IPAddress.Parse(IP);
+                    ClientSocket.Close();
                     ClientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                     IPEndPoint ipPort = new IPEndPoint(ip, Port);
                     ClientSocket.BeginConnect(ipPort, new AsyncCallback(ConnectTestCallback), ClientSocket);
@@ -134,7 +136,10 @@ namespace TalsaZa
             }
             catch(Exception)
             {
-                
+                if (getConnectHandler != null && !((Socket)ar.AsyncState).Connected)
+                {
+                    getConnectHandler(false);
+                }
             }
         }
 
@@ -160,7 +165,11 @@ namespace TalsaZa
                     return true;
                 }
                 else
+                {
+                    ClientSocket.Close();   //对方已断开，也要释放连接
+                    Connect_Lable = 0;
                     return false;
+                }
             }
             else
             {
@@ -1602,7 +1611,7 @@ namespace TalsaZa
             if (Connect_Lable == 0) return false;           //如果设备没有被连接返回空
             if (Action == null) return false;
             if (Action.Length > 248) return false;
-            bool skipSuccess = false;
+            bool skipSuccess = Action_Success == null;
             #region
             {
                 byte[] command = new byte[8];
@@ -1757,6 +1766,7 @@ namespace TalsaZa
             #endregion
 
             #region
+            if (Action_Fail == null) return false;
             length = Action_Fail.Length + 2;
             count = length + 6;
             byte[] command3 = new byte[count];
@@ -4426,6 +4436,7 @@ namespace TalsaZa
             }
             if (Connect_Lable == 2)
             {
+                ClientSocket.Close();
                 ClientSocket = null;
                 Connect_Lable = 0;
                 System.Threading.Thread.Sleep(10000);
@@ -4480,7 +4491,7 @@ namespace TalsaZa
                 byte[] readBuffer = new byte[m];
                 COM.Read(readBuffer, 0, m);
                 string s = System.Text.Encoding.ASCII.GetString(readBuffer);
-                if (s.IndexOf(b) > 0)
+                if (s.IndexOf(b) >= 0)
                 {
                     return true;
                 }
@@ -4496,7 +4507,7 @@ namespace TalsaZa
                     byte[] readBuffer = new byte[m];
                     ClientSocket.Receive(readBuffer, m, SocketFlags.None);
                     string s = System.Text.Encoding.ASCII.GetString(readBuffer);
-                    if (s.IndexOf(b) > 0)
+                    if (s.IndexOf(b) >= 0)
                     {
                         return true;
                     }
@@ -4533,7 +4544,7 @@ namespace TalsaZa
                     ClientSocket.Receive(readBuffer, m, SocketFlags.None);
                 }
                 string s = System.Text.Encoding.ASCII.GetString(readBuffer);
-                if (s.IndexOf(send_OK, 0) > 0)
+                if (s.IndexOf(send_OK, 0) >= 0)
                 {
                     return true;
                 }

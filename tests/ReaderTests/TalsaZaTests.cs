@@ -44,11 +44,19 @@ namespace ReaderTests
         public void T01_ConnectsAndDisconnectsOverTcp()
         {
             Assert.False(reader.Disconnect());
+            Assert.False(reader.NetConnect("no address", sim.Port));
             Assert.True(reader.NetConnect("127.0.0.1", sim.Port));
             Assert.Equal(2, reader.Connect_Lable);
             Assert.False(reader.NetConnect("127.0.0.1", sim.Port));
             Assert.True(reader.Disconnect());
             Assert.Equal(0, reader.Connect_Lable);
+            // The reader drops the link: Disconnect still frees the reader for the next connect.
+            Simulator dropping = StartSim("talsaza");
+            Assert.True(reader.NetConnect("127.0.0.1", dropping.Port));
+            dropping.Dispose();
+            Assert.True(WaitUntil(() => reader.GetTemperature() == 555 && !reader.ClientSocket.Connected));
+            reader.Disconnect();
+            Assert.True(reader.NetConnect("127.0.0.1", sim.Port));
         }
 
         [Fact]
@@ -183,6 +191,15 @@ namespace ReaderTests
             Assert.Equal(new byte[] { 1 }, a.Action);
             Assert.Equal(new byte[] { 2, 2 }, a.Action_Success);
             Assert.Equal(new byte[] { 3, 3, 3 }, a.Action_Fail);
+            // A reader that never answers: the call fails, whichever action is left out.
+            using (FixedReplyReader silent = new FixedReplyReader(new byte[0]))
+            {
+                UHFreader r = new UHFreader();
+                Assert.True(r.NetConnect("127.0.0.1", silent.Port));
+                Assert.False(r.SetInputGPIOaction(3, 1, new byte[] { 1 }, null, new byte[] { 3 }));
+                Assert.False(r.SetInputGPIOaction(3, 1, new byte[] { 1 }, new byte[] { 2 }, null));
+                r.Disconnect();
+            }
         }
 
         [Fact]
