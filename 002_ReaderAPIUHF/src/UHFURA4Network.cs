@@ -42,7 +42,7 @@ namespace ReaderAPI.UHF
         {
             if (ConnectionStateEvent != null)
             {
-                ConnectionStateEvent(device, eventArgs);
+                ConnectionStateEvent?.Invoke(device, eventArgs);
             }
         }
         

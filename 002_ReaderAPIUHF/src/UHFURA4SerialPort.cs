@@ -37,7 +37,7 @@ namespace ReaderAPI.UHF
         {
             if (ConnectionStateEvent != null)
             {
-                ConnectionStateEvent(device, eventArgs);
+                ConnectionStateEvent?.Invoke(device, eventArgs);
             }
         }
         public delegate void ConnectionStateEventHandler(Object device, ConnectionStateEventArgs eventArgs);

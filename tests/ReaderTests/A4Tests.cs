@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using ReaderAPI.UHF;
@@ -156,6 +157,16 @@ namespace ReaderTests
             Connected();
             Assert.True(reader.SetProtocol(1));
             Assert.Equal(1, reader.GetProtocol());
+            // A reader that never answers: the get gives up after the stated 2000 ms.
+            using (FixedReplyReader silent = new FixedReplyReader(new byte[0]))
+            {
+                UHFURA4Network mute = new UHFURA4Network();
+                Assert.True(mute.Connect("127.0.0.1", silent.Port));
+                Stopwatch sw = Stopwatch.StartNew();
+                Assert.Equal(-1, mute.GetProtocol());
+                Assert.InRange(sw.ElapsedMilliseconds, 1900, 2100);
+                mute.DisConnect();
+            }
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace ReaderAPI.UHF.Base
         internal UHFSendData uhfSendData;
         internal IUHFProtocolParse iuhfProtocolParse = null;
         internal UHFDataHandleBase uhfDatahandler = null;
-        internal bool isInventory = false;
+        internal volatile bool isInventory = false;
         private System.Threading.Thread inventoryThread = null;
 
         internal int TimeOut = 2000;//串口命令超时时间 单位 毫秒
@@ -195,6 +195,7 @@ namespace ReaderAPI.UHF.Base
             {
                 isInventory = false;
                 inventoryThread.Interrupt();
+                if (inventoryThread != System.Threading.Thread.CurrentThread) inventoryThread.Join();//等旧线程结束, 再开盘点时不会有两个线程
                 inventoryThread = null;
             }
         }
@@ -221,7 +222,7 @@ namespace ReaderAPI.UHF.Base
                         SendAntState(info);
                         if (inventoryTagEvent != null)
                         {
-                            inventoryTagEvent(null, new InventoryTagEventArgs(info));
+                            inventoryTagEvent?.Invoke(null, new InventoryTagEventArgs(info));
                         }
                     }
                 }
@@ -561,7 +562,7 @@ namespace ReaderAPI.UHF.Base
         /// </summary>
         /// <param name="sendData">完整数据帧</param>
         /// <param name="controlWord">控制字</param>
-        /// <param name="timeOut">超时次数</param>
+        /// <param name="timeOut">超时时间 单位 毫秒</param>
         /// <returns></returns>
         internal UHFDataHandleBase.CMDInfo SendAndReceiveCmd(byte[] sendData, int controlWord, int timeOut)
         {
@@ -613,7 +614,8 @@ namespace ReaderAPI.UHF.Base
         /// <returns></returns>
         internal List<UHFDataHandleBase.CMDInfo> GetCmdList(int cmd)
         {
-            for (int i = 0; i < TimeOut; i++)   //超时检测
+            long end = Environment.TickCount64 + TimeOut;
+            while (Environment.TickCount64 < end)   //超时检测, 单位 毫秒
             {
                 List<UHFDataHandleBase.CMDInfo> ret = this.uhfDatahandler.GetCmdList(cmd);
                 if (ret != null && ret.Count > 0)
@@ -627,7 +629,8 @@ namespace ReaderAPI.UHF.Base
 
         internal List<UHFDataHandleBase.CMDInfo> GetCmdList(int cmd, int controlWord, int TimeOut)
         {
-            for (int i = 0; i < TimeOut; i++)   //超时检测
+            long end = Environment.TickCount64 + TimeOut;
+            while (Environment.TickCount64 < end)   //超时检测, 单位 毫秒
             {
                 List<UHFDataHandleBase.CMDInfo> ret = this.uhfDatahandler.GetCmdList(cmd, controlWord);
                 if (ret != null && ret.Count > 0)

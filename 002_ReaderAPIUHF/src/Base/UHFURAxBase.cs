@@ -307,6 +307,7 @@ namespace ReaderAPI.UHF.Base
 							}
 							byte[] data = list[i].fullData;
 							int cpsIndex = 0;
+							if (index + data.Length > allData.Length) Array.Resize(ref allData, index + data.Length);//超过10K时扩大
 							Array.Copy(data, cpsIndex, allData, index, data.Length);
 							index += data.Length;
 							endTime = Environment.TickCount;//记录收到有效数据的时间
@@ -499,7 +500,7 @@ namespace ReaderAPI.UHF.Base
 		}
 	
 
-		private bool gpioFlag = false;
+		private volatile bool gpioFlag = false;
 		private Thread gpioThread = null;
 		private GPIOInfo gpioInfo = null;
 
@@ -519,7 +520,9 @@ namespace ReaderAPI.UHF.Base
 			if (gpioThread != null)
 			{
 				gpioFlag = false;
-				gpioThread.Interrupt();
+				Thread old = gpioThread;
+				old.Interrupt();
+				if (old != Thread.CurrentThread) old.Join();//等旧线程结束, 再开启时不会有两个线程
 				gpioThread = null;
 			}
 		}
@@ -631,7 +634,7 @@ namespace ReaderAPI.UHF.Base
 							listGpioState.Add(new GPIStateEntity("GPI2", input2));
 							listGpioState.Add(new GPIStateEntity("GPI3", input3));
 							listGpioState.Add(new GPIStateEntity("GPI4", input4));
-							GPIStateChangedEvent(null, new GPIStateChangedEventArgs(listGpioState));
+							GPIStateChangedEvent?.Invoke(null, new GPIStateChangedEventArgs(listGpioState));
 
 						}
 						else
@@ -654,7 +657,7 @@ namespace ReaderAPI.UHF.Base
 									listGpioState.Add(new GPIStateEntity("GPI2", input2));
 									listGpioState.Add(new GPIStateEntity("GPI3", input3));
 									listGpioState.Add(new GPIStateEntity("GPI4", input4));
-									GPIStateChangedEvent(null, new GPIStateChangedEventArgs(listGpioState));
+									GPIStateChangedEvent?.Invoke(null, new GPIStateChangedEventArgs(listGpioState));
 									break;
 								}
 							}

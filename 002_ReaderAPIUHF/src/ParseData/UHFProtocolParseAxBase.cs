@@ -751,7 +751,7 @@ namespace ReaderAPI.UHF.ParseData
             byte[] data = cmdinfo.data;
             if (data != null && data.Length >= 2)
             {
-                if (data[0] == 0x28 && data[1] == 0x01)
+                if (data[0] == 0x28)
                 {
                     return data[1] & 0xff;
                 }

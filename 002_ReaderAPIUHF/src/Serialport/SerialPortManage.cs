@@ -28,7 +28,7 @@ namespace ReaderAPI.UHF.Serialport
         {
             if (ConnectionStateEvent != null)
             {
-                ConnectionStateEvent(this, new ConnectionStateEventArgs(state));
+                ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
             }
         }
 

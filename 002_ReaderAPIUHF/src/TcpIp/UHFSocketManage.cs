@@ -38,7 +38,7 @@ namespace ReaderAPI.UHF.TcpIp
             connectionState = state;
             if (ConnectionStateEvent != null)
             {
-                ConnectionStateEvent(this, new ConnectionStateEventArgs(state));
+                ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
             }
         }
 
