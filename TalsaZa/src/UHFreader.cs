@@ -192,7 +192,7 @@ namespace TalsaZa
             command[3] = 0x70;                  //命令码---获取阅读器信息
             command[4] = 0;                     //操作字符----获取模块名称
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-            command[6] = (byte)0x0D;        //结束字符
+            command[6] = 0x0D;        //结束字符
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -235,7 +235,7 @@ namespace TalsaZa
             command[3] = 0x70;
             command[4] = 0x01;                  //操作字符----获取模块硬件版本号
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-            command[6] = (byte)0x0D;
+            command[6] = 0x0D;
 
             DataSend(command, 0, command.Length);
             FrameTimeOutClear(5000);
@@ -276,7 +276,7 @@ namespace TalsaZa
             command[3] = 0x70;
             command[4] = 0x02;              //操作字符----获取模块固件版本号
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-            command[6] = (byte)0x0D;
+            command[6] = 0x0D;
 
             DataSend(command, 0, command.Length);
             FrameTimeOutClear(5000);
@@ -317,7 +317,7 @@ namespace TalsaZa
             command[3] = 0x70;
             command[4] = 0x03;                  //操作字符----获取主板硬件版本号
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-            command[6] = (byte)0x0D;
+            command[6] = 0x0D;
 
             DataSend(command, 0, command.Length);
             FrameTimeOutClear(5000);
@@ -359,7 +359,7 @@ namespace TalsaZa
                 command[3] = 0x70;
                 command[4] = 0x04;                  //操作字符----获取主板固件版本号
                 command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-                command[6] = (byte)0x0D;
+                command[6] = 0x0D;
 
                 DataSend(command, 0, command.Length);
                 FrameTimeOutClear(5000);
@@ -400,7 +400,7 @@ namespace TalsaZa
                 command[3] = 0x70;
                 command[4] = 0x06;                  //操作字符----主板生产日期国家，获得阅读器生产日期（不适用手持机）
                 command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-                command[6] = (byte)0x0D;
+                command[6] = 0x0D;
 
                 DataSend(command, 0, command.Length);
                 FrameTimeOutClear(5000);
@@ -441,7 +441,7 @@ namespace TalsaZa
             command[2] = 0;
             command[3] = 0x91;
             command[4] = 0x91;
-            command[5] = (byte)0x0D;
+            command[5] = 0x0D;
 
             DataSend(command, 0, command.Length);
             FrameTimeOutClear(5000);
@@ -588,7 +588,7 @@ namespace TalsaZa
             command[3] = 0x71;                  //命令码---获取天线工作时间
             command[4] = 1;                     //送出天线口数量
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);//校验位
-            command[6] = (byte)0x0D;            //结束字符
+            command[6] = 0x0D;            //结束字符
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -627,7 +627,7 @@ namespace TalsaZa
             command[3] = 0x71;
             command[4] = 2;
             command[5] = (byte)(command[2] ^ command[3] ^ command[4]);
-            command[6] = (byte)0x0D;
+            command[6] = 0x0D;
 
             DataSend(command, 0, command.Length);//发送流程
             FrameTimeOutClear(5000);
@@ -678,7 +678,7 @@ namespace TalsaZa
             byte[] command = new byte[26];
             command[0] = 170;
             command[1] = 85;
-            command[2] = (byte)20;       //帧长度
+            command[2] = 20;       //帧长度
             command[3] = 0x42;           //命令码---设置天线输出功率
             command[4] = 1;             //天线口号。1，2，3，4
             Int16 power = (Int16)(Power[0] * 100);
@@ -710,7 +710,7 @@ namespace TalsaZa
             command[22] = (byte)((power >> 8) & 0xff);
             command[24] = 0;            //校验位
             for (int j = 2; j < 24; j++) command[24] ^= command[j];
-            command[25] = (byte)0x0D;   //结束字符0x0D
+            command[25] = 0x0D;   //结束字符0x0D
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
             Delay(10);
@@ -764,7 +764,7 @@ namespace TalsaZa
             command[2] = 0;             //帧长度
             command[3] = 0x72;          //命令码---获取天线输出功率
             command[4] = 0x72;          //打断符
-            command[5] = (byte)0x0D;    //结束字符
+            command[5] = 0x0D;    //结束字符
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -782,22 +782,22 @@ namespace TalsaZa
                         {
                             #region
                             int power;
-                            power = (int)Frame_buffer[j].Data[6] << 8; power += (int)Frame_buffer[j].Data[7];
-                            value.Ant1_ReadPower = ((float)power) / 100.0f;//第一根天线的读功率
-                            power = (int)Frame_buffer[j].Data[8] << 8; power += (int)Frame_buffer[j].Data[9];
-                            value.Ant1_WritePower = ((float)power) / 100.0f;//第一根天线的写功率
-                            power = (int)Frame_buffer[j].Data[11] << 8; power += (int)Frame_buffer[j].Data[12];
-                            value.Ant2_ReadPower = ((float)power) / 100.0f;
-                            power = (int)Frame_buffer[j].Data[13] << 8; power += (int)Frame_buffer[j].Data[14];
-                            value.Ant2_WritePower = ((float)power) / 100.0f;
-                            power = (int)Frame_buffer[j].Data[16] << 8; power += (int)Frame_buffer[j].Data[17];
-                            value.Ant3_ReadPower = ((float)power) / 100.0f;
-                            power = (int)Frame_buffer[j].Data[18] << 8; power += (int)Frame_buffer[j].Data[19];
-                            value.Ant3_WritePower = ((float)power) / 100.0f;
-                            power = (int)Frame_buffer[j].Data[21] << 8; power += (int)Frame_buffer[j].Data[22];
-                            value.Ant4_ReadPower = ((float)power) / 100.0f;
-                            power = (int)Frame_buffer[j].Data[23] << 8; power += (int)Frame_buffer[j].Data[24];
-                            value.Ant4_WritePower = ((float)power) / 100.0f;
+                            power = Frame_buffer[j].Data[6] << 8; power += Frame_buffer[j].Data[7];
+                            value.Ant1_ReadPower = power / 100.0f;//第一根天线的读功率
+                            power = Frame_buffer[j].Data[8] << 8; power += Frame_buffer[j].Data[9];
+                            value.Ant1_WritePower = power / 100.0f;//第一根天线的写功率
+                            power = Frame_buffer[j].Data[11] << 8; power += Frame_buffer[j].Data[12];
+                            value.Ant2_ReadPower = power / 100.0f;
+                            power = Frame_buffer[j].Data[13] << 8; power += Frame_buffer[j].Data[14];
+                            value.Ant2_WritePower = power / 100.0f;
+                            power = Frame_buffer[j].Data[16] << 8; power += Frame_buffer[j].Data[17];
+                            value.Ant3_ReadPower = power / 100.0f;
+                            power = Frame_buffer[j].Data[18] << 8; power += Frame_buffer[j].Data[19];
+                            value.Ant3_WritePower = power / 100.0f;
+                            power = Frame_buffer[j].Data[21] << 8; power += Frame_buffer[j].Data[22];
+                            value.Ant4_ReadPower = power / 100.0f;
+                            power = Frame_buffer[j].Data[23] << 8; power += Frame_buffer[j].Data[24];
+                            value.Ant4_WritePower = power / 100.0f;
                             Frame_buffer.RemoveAt(j);
                             value.Power[0] = value.Ant1_ReadPower;
                             value.Power[1] = value.Ant1_WritePower;
@@ -847,7 +847,7 @@ namespace TalsaZa
             int jiaoyan_position = arrlength - 2;//校验位所在位置
             command[jiaoyan_position] = 0;   //校验位
             for (int j = 2; j < jiaoyan_position; j++) command[jiaoyan_position] ^= command[j];
-            command[arrlength - 1] = (byte)0x0D;   //结束字符0x0D
+            command[arrlength - 1] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -890,7 +890,7 @@ namespace TalsaZa
             command[2] = 0;         //帧长度
             command[3] = 0x73;      //命令码---获取承受范围内的频率表
             command[4] = 0x73;      //打断符
-            command[5] = (byte)0x0D;//结束字符0x0D
+            command[5] = 0x0D;//结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -914,7 +914,7 @@ namespace TalsaZa
                                 int x = Frame_buffer[j].Data[k * 3 + 5];
                                 x <<= 8; x += Frame_buffer[j].Data[k * 3 + 6];
                                 x <<= 8; x += Frame_buffer[j].Data[k * 3 + 7];
-                                value[k] = ((float)x) / 1000.0f;
+                                value[k] = x / 1000.0f;
                             }
                             Frame_buffer.RemoveAt(j);
                             return value;
@@ -938,9 +938,9 @@ namespace TalsaZa
             command[2] = 1;     //帧长度
             command[3] = 0x44;  //命令码---频率范围命令
             command[4] = region;
-            command[5] = (byte)0x00;   //校验位
+            command[5] = 0x00;   //校验位
             for (int j = 2; j < command.Length - 2; j++) command[5] ^= command[j];
-            command[6] = (byte)0x0D;   //结束字符0x0D
+            command[6] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -983,7 +983,7 @@ namespace TalsaZa
             command[2] = 0;     //帧长度
             command[3] = 0x74;  //命令码---获取频率范围
             command[4] = 0x74;  //打断符
-            command[5] = (byte)0x0D;   //结束字符0x0D
+            command[5] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1081,7 +1081,7 @@ namespace TalsaZa
             command[11] = 0;
             command[12] = 0;   //校验位
             for (int j = 2; j < command.Length - 2; j++) command[12] ^= command[j];
-            command[13] = (byte)0x0D;   //结束字符0x0D
+            command[13] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1125,7 +1125,7 @@ namespace TalsaZa
             command[2] = 0;
             command[3] = 0x75;
             command[4] = 0x75;
-            command[5] = (byte)0x0D;
+            command[5] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1180,7 +1180,7 @@ namespace TalsaZa
             command[7] = (byte)(Timeout & 0xff);
             command[8] = 0;    //校验位
             for (int j = 2; j < command.Length - 2; j++) command[8] ^= command[j];
-            command[9] = (byte)0x0D;   //结束字符0x0D
+            command[9] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1233,7 +1233,7 @@ namespace TalsaZa
             command[11] = (byte)(InvertTime & 0xff);
             command[12] = 0;    //校验位
             for (int j = 2; j < command.Length - 2; j++) command[12] ^= command[j];
-            command[13] = (byte)0x0D;   //结束字符0x0D
+            command[13] = 0x0D;   //结束字符0x0D
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1277,7 +1277,7 @@ namespace TalsaZa
             command[2] = 0;
             command[3] = 0x81;
             command[4] = 0x81;
-            command[5] = (byte)0x0D;
+            command[5] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1346,7 +1346,7 @@ namespace TalsaZa
                 command[5] = (byte)TriggerModel;        //触发方式0，1，2，3
                 command[6] = 0;    //校验位
                 for (int j = 2; j < command.Length - 2; j++) command[6] ^= command[j];
-                command[7] = (byte)0x0D;   //结束字符0x0D
+                command[7] = 0x0D;   //结束字符0x0D
 
                 DataSend(command, 0, command.Length);  //数据发送
                 FrameTimeOutClear(5000);
@@ -1380,21 +1380,21 @@ namespace TalsaZa
             #region
             int length = Action.Length + 2;
             byte[] command1 = new byte[length + 6];
-            int iii0 = 0;
-            command1[iii0++] = 170;
-            command1[iii0++] = 85;
-            command1[iii0++] = (byte)length;     //帧长度
-            command1[iii0++] = 0x54;  //命令码---上传配置GPIO的输入动作
-            command1[iii0++] = (byte)Port;    //输出口号1，2，3，4
-            command1[iii0++] = 0x01;
-            for (int iii1 = 0; iii1 < Action.Length; iii1++)
+            int cloum = 0;
+            command1[cloum++] = 170;
+            command1[cloum++] = 85;
+            command1[cloum++] = (byte)length;     //帧长度
+            command1[cloum++] = 0x54;  //命令码---上传配置GPIO的输入动作
+            command1[cloum++] = (byte)Port;    //输出口号1，2，3，4
+            command1[cloum++] = 0x01;
+            for (int ii = 0; ii < Action.Length; ii++)
             {
-                command1[iii0++] = Action[iii1];
+                command1[cloum++] = Action[ii];
             }
-            command1[iii0] = 0;   //校验位
-            for (int iii1 = 2; iii1 < command1.Length - 2; iii1++) command1[iii0] ^= command1[iii1];
-            iii0++;
-            command1[iii0] = (byte)0x0D;   //结束字符0x0D
+            command1[cloum] = 0;   //校验位
+            for (int ii = 2; ii < command1.Length - 2; ii++) command1[cloum] ^= command1[ii];
+            cloum++;
+            command1[cloum] = 0x0D;   //结束字符0x0D
 
             DataSend(command1, 0, command1.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1446,7 +1446,7 @@ namespace TalsaZa
             command[4] = (byte)Port;
             command[5] = 0;
             for (int i = 2; i < command.Length - 2; i++) command[5] ^= command[i];
-            command[6] = (byte)0x0D;
+            command[6] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1479,7 +1479,7 @@ namespace TalsaZa
             command[5] = 1;
             command[6] = 0;
             for (int i = 2; i < command.Length - 2; i++) command[6] ^= command[i];
-            command[7] = (byte)0x0D;
+            command[7] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1495,10 +1495,10 @@ namespace TalsaZa
                         if (Frame_buffer[j].Data[4] == 0x00)
                         {
                             byte[] value1 = new byte[(Frame_buffer[j].Data.Count - 8)];
-                            int iii5 = 6;
-                            for (int iii7 = 0; iii7 < value1.Length; iii7++)
+                            int cloum = 6;
+                            for (int ii = 0; ii < value1.Length; ii++)
                             {
-                                value1[iii7] = Frame_buffer[j].Data[iii5++];
+                                value1[ii] = Frame_buffer[j].Data[cloum++];
                             }
                             value.Action = value1;
                             Frame_buffer.RemoveAt(j);
@@ -1518,7 +1518,7 @@ namespace TalsaZa
             command[5] = 2;
             command[6] = 0;
             for (int i = 2; i < command.Length - 2; i++) command[6] ^= command[i];
-            command[7] = (byte)0x0D;
+            command[7] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1534,10 +1534,10 @@ namespace TalsaZa
                         if (Frame_buffer[j].Data[4] == 0x00)
                         {
                             byte[] value2 = new byte[(Frame_buffer[j].Data.Count - 8)];
-                            int iii5 = 6;
-                            for (int iii7 = 0; iii7 < value2.Length; iii7++)
+                            int cloum = 6;
+                            for (int ii = 0; ii < value2.Length; ii++)
                             {
-                                value2[iii7] = Frame_buffer[j].Data[iii5++];
+                                value2[ii] = Frame_buffer[j].Data[cloum++];
                             }
                             value.Action_Success = value2;
                             Frame_buffer.RemoveAt(j);
@@ -1558,7 +1558,7 @@ namespace TalsaZa
             command[5] = 3;
             command[6] = 0;
             for (int i = 2; i < command.Length - 2; i++) command[6] ^= command[i];
-            command[7] = (byte)0x0D;
+            command[7] = 0x0D;
 
             DataSend(command, 0, command.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1576,10 +1576,10 @@ namespace TalsaZa
                         {
                             #region
                             byte[] value3 = new byte[(Frame_buffer[j].Data.Count - 8)];
-                            int iii5 = 6;
-                            for (int iii7 = 0; iii7 < value3.Length; iii7++)
+                            int cloum = 6;
+                            for (int ii = 0; ii < value3.Length; ii++)
                             {
-                                value3[iii7] = Frame_buffer[j].Data[iii5++];
+                                value3[ii] = Frame_buffer[j].Data[cloum++];
                             }
                             value.Action_Fail = value3;
                             Frame_buffer.RemoveAt(j);
@@ -1623,7 +1623,7 @@ namespace TalsaZa
                 command[5] = (byte)TriggerModel;        //触发方式0，1，2，3
                 command[6] = 0;    //校验位
                 for (int j = 2; j < command.Length - 2; j++) command[6] ^= command[j];
-                command[7] = (byte)0x0D;   //结束字符0x0D
+                command[7] = 0x0D;   //结束字符0x0D
 
                 DataSend(command, 0, command.Length);  //数据发送
                 FrameTimeOutClear(5000);
@@ -1657,21 +1657,21 @@ namespace TalsaZa
             int length = Action.Length + 2;
             int count = length + 6;
             byte[] command1 = new byte[count];
-            int iii0 = 0;
-            command1[iii0++] = 170;
-            command1[iii0++] = 85;
-            command1[iii0++] = (byte)length;     //帧长度
-            command1[iii0++] = 0x54;  //命令码---上传配置GPIO的输入动作
-            command1[iii0++] = (byte)Port;    //输出口号1，2，3，4
-            command1[iii0++] = 0x01;
-            for (int iii1 = 0; iii1 < Action.Length; iii1++)
+            int cloum = 0;
+            command1[cloum++] = 170;
+            command1[cloum++] = 85;
+            command1[cloum++] = (byte)length;     //帧长度
+            command1[cloum++] = 0x54;  //命令码---上传配置GPIO的输入动作
+            command1[cloum++] = (byte)Port;    //输出口号1，2，3，4
+            command1[cloum++] = 0x01;
+            for (int ii = 0; ii < Action.Length; ii++)
             {
-                command1[iii0++] = Action[iii1];
+                command1[cloum++] = Action[ii];
             }
-            command1[iii0] = 0;   //校验位
-            for (int iii1 = 2; iii1 < command1.Length - 2; iii1++) command1[iii0] ^= command1[iii1];
-            iii0++;
-            command1[iii0] = (byte)0x0D;   //结束字符0x0D
+            command1[cloum] = 0;   //校验位
+            for (int ii = 2; ii < command1.Length - 2; ii++) command1[cloum] ^= command1[ii];
+            cloum++;
+            command1[cloum] = 0x0D;   //结束字符0x0D
 
             DataSend(command1, 0, command1.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -1716,21 +1716,21 @@ namespace TalsaZa
                 length = Action_Success.Length + 2;
                 count = length + 6;
                 byte[] command2 = new byte[count];
-                iii0 = 0;
-                command2[iii0++] = 170;
-                command2[iii0++] = 85;
-                command2[iii0++] = (byte)length;     //帧长度
-                command2[iii0++] = 0x54;  //命令码---上传配置GPIO的输入动作
-                command2[iii0++] = (byte)Port;    //输出口号1，2，3，4
-                command2[iii0++] = 0x02;
-                for (int iii1 = 0; iii1 < Action_Success.Length; iii1++)
+                cloum = 0;
+                command2[cloum++] = 170;
+                command2[cloum++] = 85;
+                command2[cloum++] = (byte)length;     //帧长度
+                command2[cloum++] = 0x54;  //命令码---上传配置GPIO的输入动作
+                command2[cloum++] = (byte)Port;    //输出口号1，2，3，4
+                command2[cloum++] = 0x02;
+                for (int ii = 0; ii < Action_Success.Length; ii++)
                 {
-                    command2[iii0++] = Action_Success[iii1];
+                    command2[cloum++] = Action_Success[ii];
                 }
-                command2[iii0] = 0;   //校验位
-                for (int iii1 = 2; iii1 < command2.Length - 2; iii1++) command2[iii0] ^= command2[iii1];
-                iii0++;
-                command2[iii0] = (byte)0x0D;   //结束字符0x0D
+                command2[cloum] = 0;   //校验位
+                for (int ii = 2; ii < command2.Length - 2; ii++) command2[cloum] ^= command2[ii];
+                cloum++;
+                command2[cloum] = 0x0D;   //结束字符0x0D
 
                 DataSend(command2, 0, command2.Length);  //数据发送
                 FrameTimeOutClear(5000);
@@ -1770,21 +1770,21 @@ namespace TalsaZa
             length = Action_Fail.Length + 2;
             count = length + 6;
             byte[] command3 = new byte[count];
-            iii0 = 0;
-            command3[iii0++] = 170;
-            command3[iii0++] = 85;
-            command3[iii0++] = (byte)length;     //帧长度
-            command3[iii0++] = 0x54;  //命令码---上传配置GPIO的输入动作
-            command3[iii0++] = (byte)Port;    //输出口号1，2，3，4
-            command3[iii0++] = 0x03;
-            for (int iii1 = 0; iii1 < Action_Fail.Length; iii1++)
+            cloum = 0;
+            command3[cloum++] = 170;
+            command3[cloum++] = 85;
+            command3[cloum++] = (byte)length;     //帧长度
+            command3[cloum++] = 0x54;  //命令码---上传配置GPIO的输入动作
+            command3[cloum++] = (byte)Port;    //输出口号1，2，3，4
+            command3[cloum++] = 0x03;
+            for (int ii = 0; ii < Action_Fail.Length; ii++)
             {
-                command3[iii0++] = Action_Fail[iii1];
+                command3[cloum++] = Action_Fail[ii];
             }
-            command3[iii0] = 0;   //校验位
-            for (int iii1 = 2; iii1 < command3.Length - 2; iii1++) command3[iii0] ^= command3[iii1];
-            iii0++;
-            command3[iii0] = (byte)0x0D;   //结束字符0x0D
+            command3[cloum] = 0;   //校验位
+            for (int ii = 2; ii < command3.Length - 2; ii++) command3[cloum] ^= command3[ii];
+            cloum++;
+            command3[cloum] = 0x0D;   //结束字符0x0D
 
             DataSend(command3, 0, command3.Length);  //数据发送
             FrameTimeOutClear(5000);
@@ -2370,17 +2370,17 @@ namespace TalsaZa
                                 temp.Time = Frame_buffer[j].Time;
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -2477,17 +2477,17 @@ namespace TalsaZa
                                 temp.Time = Frame_buffer[j].Time;
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -3126,18 +3126,18 @@ namespace TalsaZa
             command[3] = 0x12;  //命令码---停止标签询查
             command[4] = 0x00;  //时间
             command[5] = 0x00;
-            command[6] = (byte)0x10;
+            command[6] = 0x10;
             command[7] = 0x0D;  //结束字符0x0D
 
             int sleep_num = 3;
-            int num1 = 1000;    //等待执行的次数
+            int i = 1000;    //等待执行的次数
             while (sleep_num-- >= 0)
             {
                 DataSend(command, 0, command.Length);  //数据发送
                 FrameTimeOutClear(5000);
                 Delay(10);
-                num1 = 1000;    //等待执行的次数
-                while (num1-- > 0)
+                i = 1000;    //等待执行的次数
+                while (i-- > 0)
                 {
                     FrameReceive();
                     for (int j = 0; j < Frame_buffer.Count; j++)
@@ -3514,17 +3514,17 @@ namespace TalsaZa
 
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -3657,17 +3657,17 @@ namespace TalsaZa
 
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -3957,17 +3957,17 @@ namespace TalsaZa
                                 temp.Time = Frame_buffer[j].Time;
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -4093,17 +4093,17 @@ namespace TalsaZa
                                 temp.Time = Frame_buffer[j].Time;
                                 int liststate = 0;
                                 //listview
-                                foreach (TagInfo i3 in value)
+                                foreach (TagInfo listed in value)
                                 {
-                                    if (i3.EPCstring == temp.EPCstring)
+                                    if (listed.EPCstring == temp.EPCstring)
                                     {
-                                        i3.Count += temp.Count;
-                                        if (i3.RSSI < temp.RSSI)
+                                        listed.Count += temp.Count;
+                                        if (listed.RSSI < temp.RSSI)
                                         {
-                                            i3.RSSI = temp.RSSI;
-                                            i3.Antana = temp.Antana;
+                                            listed.RSSI = temp.RSSI;
+                                            listed.Antana = temp.Antana;
                                         }
-                                        i3.Time = temp.Time;
+                                        listed.Time = temp.Time;
                                         liststate = 1;
                                     }
                                 }
@@ -4191,11 +4191,11 @@ namespace TalsaZa
                         temp.PCstring = temp.PC[0].ToString("X2") + temp.PC[1].ToString("X2");
                         temp.Time = Frame_buffer[j].Time;
                         int liststate = 0;
-                        foreach (TagInfo t3 in value)
+                        foreach (TagInfo listed in value)
                         {
-                            if (t3.EPCstring == temp.EPCstring && t3.Antana == temp.Antana)
+                            if (listed.EPCstring == temp.EPCstring && listed.Antana == temp.Antana)
                             {
-                                t3.Count += temp.Count;
+                                listed.Count += temp.Count;
 
 
                                 liststate = 1;
@@ -4224,28 +4224,28 @@ namespace TalsaZa
                     {
                         #region
                         TagInfo temp = new TagInfo();
-                        int j3 = 5;
+                        int cloum = 5;
                         //循环次数
-                        temp.Count = Frame_buffer[j].Data[j3++];
+                        temp.Count = Frame_buffer[j].Data[cloum++];
 
                         //rssi的值
-                        temp.RSSI = Frame_buffer[j].Data[j3++];
+                        temp.RSSI = Frame_buffer[j].Data[cloum++];
                         if (temp.RSSI > 0x7f) temp.RSSI -= 0x100;  //防止溢出
 
                         //天线号
-                        temp.Antana = Frame_buffer[j].Data[j3++];
+                        temp.Antana = Frame_buffer[j].Data[cloum++];
 
                         //0x30
-                        temp.PC[0] = Frame_buffer[j].Data[j3++];
+                        temp.PC[0] = Frame_buffer[j].Data[cloum++];
 
                         //0x00
-                        temp.PC[1] = Frame_buffer[j].Data[j3++];
+                        temp.PC[1] = Frame_buffer[j].Data[cloum++];
 
                         int length = (temp.PC[0] >> 3) * 2;
                         byte[] tmps = new byte[length];
                         for (int ii = 0; ii < length; ii++)           //epc值
                         {
-                            tmps[ii] = Frame_buffer[j].Data[j3++];
+                            tmps[ii] = Frame_buffer[j].Data[cloum++];
                             temp.EPCstring += tmps[ii].ToString("X2");//epc的id号
                         }
 
@@ -4254,14 +4254,14 @@ namespace TalsaZa
                         //PCstring
                         temp.PCstring = temp.PC[0].ToString("X2") + temp.PC[1].ToString("X2");
 
-                        int length1 = Frame_buffer[j].Data[j3++] << 8;
-                        length1 += Frame_buffer[j].Data[j3++];
+                        int length1 = Frame_buffer[j].Data[cloum++] << 8;
+                        length1 += Frame_buffer[j].Data[cloum++];
                         length1 >>= 3;
 
                         byte[] tmps1 = new byte[length1];
                         for (int ii = 0; ii < length1; ii++)         //data值
                         {
-                            tmps1[ii] = Frame_buffer[j].Data[j3++];
+                            tmps1[ii] = Frame_buffer[j].Data[cloum++];
 
                         }
 
@@ -4269,11 +4269,11 @@ namespace TalsaZa
 
                         temp.Time = Frame_buffer[j].Time;
                         int liststate = 0;
-                        foreach (TagInfo t3 in value)
+                        foreach (TagInfo listed in value)
                         {
-                            if (t3.EPCstring == temp.EPCstring && t3.Antana == temp.Antana)
+                            if (listed.EPCstring == temp.EPCstring && listed.Antana == temp.Antana)
                             {
-                                t3.Count += temp.Count;
+                                listed.Count += temp.Count;
 
 
                                 liststate = 1;
@@ -4427,8 +4427,7 @@ namespace TalsaZa
             if (Connect_Lable == 1)
             {
                 System.Threading.Thread.Sleep(1000);
-                int m = 0;
-                m = COM.BytesToRead;
+                int m = COM.BytesToRead;
                 byte[] readBuffer = new byte[m];
                 COM.Read(readBuffer, 0, m);
                 string s = System.Text.Encoding.ASCII.GetString(readBuffer);
@@ -4440,8 +4439,7 @@ namespace TalsaZa
                 ClientSocket = null;
                 Connect_Lable = 0;
                 System.Threading.Thread.Sleep(10000);
-                bool aaa = NetConnect(ip, port);
-                return aaa;
+                return NetConnect(ip, port);
             }
             return false;
         }
@@ -4457,8 +4455,7 @@ namespace TalsaZa
                 {
                     COM.Write(buffer, offset, count);
                     System.Threading.Thread.Sleep(500);
-                    int m = 0;
-                    m = COM.BytesToRead;
+                    int m = COM.BytesToRead;
                     byte[] readBuffer = new byte[m];
                     COM.Read(readBuffer, 0, m);
                     string s = System.Text.Encoding.ASCII.GetString(readBuffer);
@@ -4486,8 +4483,7 @@ namespace TalsaZa
 
             if (Connect_Lable == 1)
             {
-                int m = 0;
-                m = COM.BytesToRead;
+                int m = COM.BytesToRead;
                 byte[] readBuffer = new byte[m];
                 COM.Read(readBuffer, 0, m);
                 string s = System.Text.Encoding.ASCII.GetString(readBuffer);
@@ -4502,8 +4498,7 @@ namespace TalsaZa
 
                 if (Connect_Lable == 2)  //模块升级
                 {
-                    int m = 0;
-                    m = ClientSocket.Available;
+                    int m = ClientSocket.Available;
                     byte[] readBuffer = new byte[m];
                     ClientSocket.Receive(readBuffer, m, SocketFlags.None);
                     string s = System.Text.Encoding.ASCII.GetString(readBuffer);
