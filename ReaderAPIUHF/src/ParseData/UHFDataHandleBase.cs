@@ -31,7 +31,6 @@ namespace ReaderAPI.UHF.ParseData
         protected Queue<CMDInfo> tagCmdList = new Queue<CMDInfo>(1024*20);
         string TAG = "UHFDataHandleBase";
         object objLock = new object();
-        byte zero = 0;
         const int R_START = 0;
         const int R_5A = 1;
         const int R_LEN_H = 2;
@@ -300,7 +299,7 @@ namespace ReaderAPI.UHF.ParseData
                         break;
 
                     case R_END_0D:
-                        if (curData == 0x0D)
+                        if (curData == Tail1)
                         {
                             step = R_END_0A;
                         }
@@ -312,7 +311,7 @@ namespace ReaderAPI.UHF.ParseData
 
                     case R_END_0A:
                         step = R_START;
-                        if (curData == 0x0A)
+                        if (curData == Tail2)
                         {
                             packEnd = i + 1;
                             finish = 1;//命令结束
@@ -355,10 +354,10 @@ namespace ReaderAPI.UHF.ParseData
                     {
                         //生成头部数据
                         byte[] tmpSendData = new byte[8 + len];
-                        tmpSendData[0] = (byte)Head1;
-                        tmpSendData[1] = (byte)Head2;
-                        tmpSendData[2] = (byte)rev16[1];
-                        tmpSendData[3] = (byte)rev16[0];
+                        tmpSendData[0] = Head1;
+                        tmpSendData[1] = Head2;
+                        tmpSendData[2] = rev16[1];
+                        tmpSendData[3] = rev16[0];
                         tmpSendData[4] = (byte)cmd;
                         if (len > 0)
                         {
@@ -368,8 +367,8 @@ namespace ReaderAPI.UHF.ParseData
                             }
                         }
                         tmpSendData[tmpSendData.Length - 3] = (byte)xor;
-                        tmpSendData[tmpSendData.Length - 2] = (byte)Tail1;
-                        tmpSendData[tmpSendData.Length - 1] = (byte)Tail2;
+                        tmpSendData[tmpSendData.Length - 2] = Tail1;
+                        tmpSendData[tmpSendData.Length - 1] = Tail2;
                         info.fullData = tmpSendData;
                     }
                     info.time = Environment.TickCount;

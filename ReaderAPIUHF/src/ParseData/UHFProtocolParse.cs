@@ -163,8 +163,8 @@ namespace ReaderAPI.UHF.ParseData
                 {
                     throw new ArgumentException("filterCnt error !");
                 }
-                bufWriteDataLen = filterCnt / 8 + (filterCnt % 8 == 0 ? 0 : 1);
-                if (buffilterData.Length < bufWriteDataLen)
+                int filterDataLen = filterCnt / 8 + (filterCnt % 8 == 0 ? 0 : 1);
+                if (buffilterData.Length < filterDataLen)
                 {
                     throw new ArgumentException("filterCnt error 2!");
                 }
@@ -573,7 +573,7 @@ namespace ReaderAPI.UHF.ParseData
             }
 
             byte[] filterBuf = DataConvert.HexStringToByteArray(filterData);
-            byte nFilter = (byte)0x00;
+            byte nFilter = 0x00;
             byte[] bufFilter = new byte[1024];
             int x = 0,
                 y = 0;
@@ -946,9 +946,9 @@ namespace ReaderAPI.UHF.ParseData
             //flag = 0xee --> Only jumps. Not erase app bin from flash; flag = 0xcc --> Jumps and erases the old app bin from the flash area.
             byte[] datas = new byte[1];
             if (flag == 0x01)
-                datas[0] = (byte)0xcc;
+                datas[0] = 0xcc;
             else
-                datas[0] = (byte)0xee;
+                datas[0] = 0xee;
             return makeSendData(0xc0, datas);
         }
 
@@ -1093,8 +1093,8 @@ namespace ReaderAPI.UHF.ParseData
         {
             byte index = 0x01;
             byte[] datas = new byte[3];
-            datas[0] = (byte)0x00;
-            datas[1] = (byte)index;
+            datas[0] = 0x00;
+            datas[1] = index;
             datas[2] = (byte)mode;
             return makeSendData(0x52, datas);
         }
@@ -1129,7 +1129,7 @@ namespace ReaderAPI.UHF.ParseData
                 if (buf != null && buf.Length >= 3)
                 {
                     if ((buf[0] == 1))
-                        return (int)(buf[2] & 0xff);
+                        return buf[2] & 0xff;
                 }
             }
             return -1;
@@ -1262,39 +1262,34 @@ namespace ReaderAPI.UHF.ParseData
             int offsetBefore = epcLen + 2;
             byte[] rssiBytes = null;
             byte[] antIndexBytes = null;
-            string antIndex = "";
             if (nIndexTemp >= offsetBefore + 12)
             {
-                int m = offsetBefore;
-                int n = m + 12;
-                byte[] tidData = ArrayUtils.CopyArray(tagsBuff, m, 12);
+                int tidEnd = offsetBefore + 12;
+                byte[] tidData = ArrayUtils.CopyArray(tagsBuff, offsetBefore, 12);
                 tag.Tid = DataConvert.ByteArrayToHexString(tidData, tidData.Length);
-                if (nIndexTemp - 3 > n)
+                if (nIndexTemp - 3 > tidEnd)
                 {
                     int offsetAfter = isContainAnt ? 3 : 2;
-                    int m2 = n;
-                    int n2 = nIndexTemp - offsetAfter;
-                    byte[] userData = ArrayUtils.CopyArray(tagsBuff, m2, n2 - m2);
+                    int userEnd = nIndexTemp - offsetAfter;
+                    byte[] userData = ArrayUtils.CopyArray(tagsBuff, tidEnd, userEnd - tidEnd);
                     tag.User = DataConvert.ByteArrayToHexString(userData, userData.Length);
-                    if (nIndexTemp >= n2 + offsetAfter)
+                    if (nIndexTemp >= userEnd + offsetAfter)
                     {
-                        int m3 = n2;
-                        int n3 = n2 + 2;
-                        rssiBytes = ArrayUtils.CopyArray(tagsBuff, m3, 2);
-                        if (tagsBuff.Length >= n3 + 1)
-                            antIndexBytes = ArrayUtils.CopyArray(tagsBuff, n3, 1);
+                        int antStart = userEnd + 2;
+                        rssiBytes = ArrayUtils.CopyArray(tagsBuff, userEnd, 2);
+                        if (tagsBuff.Length >= antStart + 1)
+                            antIndexBytes = ArrayUtils.CopyArray(tagsBuff, antStart, 1);
                     }
 
                 }
                 else
                 {
-                    if (nIndexTemp >= n + 2)
+                    if (nIndexTemp >= tidEnd + 2)
                     {
-                        int m4 = n;
-                        int n4 = n + 2;
-                        rssiBytes = ArrayUtils.CopyArray(tagsBuff, m4, 2);
-                        if (tagsBuff.Length >= n4 + 1)
-                            antIndexBytes = ArrayUtils.CopyArray(tagsBuff, n4, 1);
+                        int antStart = tidEnd + 2;
+                        rssiBytes = ArrayUtils.CopyArray(tagsBuff, tidEnd, 2);
+                        if (tagsBuff.Length >= antStart + 1)
+                            antIndexBytes = ArrayUtils.CopyArray(tagsBuff, antStart, 1);
                     }
                 }
 
@@ -1303,26 +1298,23 @@ namespace ReaderAPI.UHF.ParseData
             {
                 if (nIndexTemp >= offsetBefore + 2)
                 {
-                    int m = offsetBefore;
-                    int n = 2 + offsetBefore;
-                    rssiBytes = ArrayUtils.CopyArray(tagsBuff, m, 2);
-                    if (tagsBuff.Length >= n + 1)
-                        antIndexBytes = ArrayUtils.CopyArray(tagsBuff, n, 1);
+                    int antStart = 2 + offsetBefore;
+                    rssiBytes = ArrayUtils.CopyArray(tagsBuff, offsetBefore, 2);
+                    if (tagsBuff.Length >= antStart + 1)
+                        antIndexBytes = ArrayUtils.CopyArray(tagsBuff, antStart, 1);
                 }
             }
             if (rssiBytes != null)
             {
-                byte[] temp = rssiBytes;
-                string sTemp = DataConvert.ByteArrayToHexString(temp, temp.Length);
-                float rssi = (float)(0xffff - int.Parse(sTemp, System.Globalization.NumberStyles.HexNumber)) / 10f;
+                string sTemp = DataConvert.ByteArrayToHexString(rssiBytes, rssiBytes.Length);
+                float rssi = (0xffff - int.Parse(sTemp, System.Globalization.NumberStyles.HexNumber)) / 10f;
                 var _strRssi = "N/A";
                 if (rssi < 200 && rssi > 0) _strRssi = "-" + rssi.ToString("0.00");
                 tag.Rssi = _strRssi;
             }
             if (antIndexBytes != null)
             {
-                antIndex = (antIndexBytes[0] & 0xff) + "";
-                tag.Ant = antIndex;
+                tag.Ant = (antIndexBytes[0] & 0xff) + "";
             }
             if (tag != null && string.IsNullOrEmpty(tag.Epc))
                 tag = null;

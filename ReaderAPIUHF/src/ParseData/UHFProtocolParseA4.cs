@@ -12,10 +12,10 @@ namespace ReaderAPI.UHF.ParseData
     {
         public byte[] SetGPIO1SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x0E;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x0E;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIO1Data(CMDInfo cmdinfo)
@@ -32,10 +32,10 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIO2SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x0F;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x0F;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIO2Data(CMDInfo cmdinfo)
@@ -52,10 +52,10 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIO3SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x10;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x10;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIO3Data(CMDInfo cmdinfo)
@@ -72,10 +72,10 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIO4SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x11;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x11;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIO4Data(CMDInfo cmdinfo)
@@ -92,10 +92,10 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIOWgData0SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x12;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x12;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIOWgData0Data(CMDInfo cmdinfo)
@@ -112,10 +112,10 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIOWgData1SendData(int on) //开关 1开 0关
         {
-            byte[] list = new byte[2];
-            list[0] = (byte)0x13;
-            list[1] = (byte)on;
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[2];
+            data[0] = 0x13;
+            data[1] = (byte)on;
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseSetGPIOWgData1Data(CMDInfo cmdinfo)
@@ -132,15 +132,15 @@ namespace ReaderAPI.UHF.ParseData
 
         public byte[] SetGPIOOutputOnAndOffSendData(byte[] inData) //开关 1开 0关
         {
-            byte[] list = new byte[7];
-            list[0] = (byte)0x17;
-            list[1] = inData[0];
-            list[2] = inData[1];
-            list[3] = inData[2];
-            list[4] = inData[3];
-            list[5] = inData[4];
-            list[6] = inData[5];
-            return makeSendData(0xA1, list);
+            byte[] data = new byte[7];
+            data[0] = 0x17;
+            data[1] = inData[0];
+            data[2] = inData[1];
+            data[3] = inData[2];
+            data[4] = inData[3];
+            data[5] = inData[4];
+            data[6] = inData[5];
+            return makeSendData(0xA1, data);
         }
 
         public bool ParseGPIOOutputOnAndOffData(CMDInfo cmdinfo)
