@@ -306,9 +306,8 @@ namespace ReaderAPI.UHF.Base
 								continue;
 							}
 							byte[] data = list[i].fullData;
-							int cpsIndex = 0;
 							if (index + data.Length > allData.Length) Array.Resize(ref allData, index + data.Length);//超过10K时扩大
-							Array.Copy(data, cpsIndex, allData, index, data.Length);
+							Array.Copy(data, 0, allData, index, data.Length);
 							index += data.Length;
 							endTime = Environment.TickCount;//记录收到有效数据的时间
 						}
@@ -614,12 +613,12 @@ namespace ReaderAPI.UHF.Base
 				{
 					if (GPIStateChangedEvent != null)
 					{
-						GPIOInfo tagGpioInfo = gpioInfo;
+						GPIOInfo lastGpioInfo = gpioInfo;
 						input1 = Reversal0And1(input1);
 						input2 = Reversal0And1(input2);
 						input3 = Reversal0And1(input3);
 						input4 = Reversal0And1(input4);
-						if (tagGpioInfo == null || tagGpioInfo.Data.Length != cmdInfo.data.Length)
+						if (lastGpioInfo == null || lastGpioInfo.Data.Length != cmdInfo.data.Length)
 						{
 							if (LogUtils.isDebug())
 							{
@@ -639,9 +638,9 @@ namespace ReaderAPI.UHF.Base
 						}
 						else
 						{
-							for (int i = 0; i < tagGpioInfo.Data.Length; i++)
+							for (int i = 0; i < lastGpioInfo.Data.Length; i++)
 							{
-								if (tagGpioInfo.Data[i] != cmdInfo.data[i])
+								if (lastGpioInfo.Data[i] != cmdInfo.data[i])
 								{
 									if (LogUtils.isDebug())
 									{
@@ -675,7 +674,7 @@ namespace ReaderAPI.UHF.Base
 			else
 			{
 				gpioInfo = new GPIOInfo();
-				gpioInfo.ControlWork = cmdInfo.data[0];
+				gpioInfo.ControlWord = cmdInfo.data[0];
 				gpioInfo.Data = cmdInfo.data;
 				gpioInfo.FullData = cmdInfo.fullData;
 			}

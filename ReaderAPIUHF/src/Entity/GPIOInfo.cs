@@ -7,9 +7,9 @@ namespace ReaderAPI.UHF.Entity
     {
 
         /// <summary>
-        /// 是否包含操作GPIO的命令
+        /// 操作GPIO的命令的控制字
         /// </summary>
-        private int controlWork;
+        private int controlWord;
 
         /// <summary>
         /// 操作GPIO的命令的发送内容
@@ -22,18 +22,18 @@ namespace ReaderAPI.UHF.Entity
         private byte[] fullData;
 
         /// <summary>
-        /// 是否包含操作GPIO的命令
+        /// 操作GPIO的命令的控制字
         /// </summary>
-        public int ControlWork
+        public int ControlWord
         {
             get
             {
-                return controlWork;
+                return controlWord;
             }
 
             set
             {
-                controlWork = value;
+                controlWord = value;
             }
         }
 

@@ -79,19 +79,19 @@ namespace ReaderAPI.UHF.Serialport
                 int bytesToRead = com.BytesToRead;
                 if (bytesToRead > 0)
                 {
-                    byte[] readBufrer = new byte[bytesToRead];
-                    bytesToRead = com.Read(readBufrer, 0, bytesToRead);
+                    byte[] readBuffer = new byte[bytesToRead];
+                    bytesToRead = com.Read(readBuffer, 0, bytesToRead);
 
                     if (bytesToRead>0)
                     {
-                        if (bytesToRead == readBufrer.Length)
+                        if (bytesToRead == readBuffer.Length)
                         {
-                            OnSerialDataReceived(null,readBufrer);
+                            OnSerialDataReceived(null,readBuffer);
                         }
                         else
                         {
                             byte[] recByte = new byte[bytesToRead];
-                            Array.Copy(readBufrer, 0, recByte, 0, bytesToRead);
+                            Array.Copy(readBuffer, 0, recByte, 0, bytesToRead);
                             OnSerialDataReceived(null, recByte);
                         }
                     }
