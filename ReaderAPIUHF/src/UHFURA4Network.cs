@@ -27,9 +27,7 @@ namespace ReaderAPI.UHF
             uhfProtocolParseA4 = new UHFProtocolParseA4();
             UHFDataHandleA4 uhfDatahandler = new UHFDataHandleA4();
             uhfSocketManage = new UHFSocketManage(uhfDatahandler);
-            UHFSendData uhfSendData = uhfSocketManage;
-            Interfaces.IGPIO iGPIO = uhfDatahandler;
-            SetUHFProtocolParse(uhfSendData, uhfDatahandler, uhfProtocolParseA4, iGPIO);
+            SetUHFProtocolParse(uhfSocketManage, uhfDatahandler, uhfProtocolParseA4, uhfDatahandler);
 
             uhfSocketManage.ConnectionStateEvent += ConnectionStatus;
         }
@@ -40,10 +38,7 @@ namespace ReaderAPI.UHF
         //接受Socket连接状态
         internal void ConnectionStatus(object device, ConnectionStateEventArgs eventArgs)
         {
-            if (ConnectionStateEvent != null)
-            {
-                ConnectionStateEvent?.Invoke(device, eventArgs);
-            }
+            ConnectionStateEvent?.Invoke(device, eventArgs);
         }
         
        
@@ -194,7 +189,7 @@ namespace ReaderAPI.UHF
 
             Thread.Sleep(1000);
             this.uhfDatahandler.CleanAllCmd();
-            bool isFinally = true;
+            bool isUpgradeFail = true;
             try
             {
                 //第二步 传输文件长度和校验码
@@ -206,7 +201,7 @@ namespace ReaderAPI.UHF
                     {
                         iUpgradeProgress.Mesage("Send command fail!");
                     }
-                    isFinally = false;
+                    isUpgradeFail = false;
                     return false;
                 }
 
@@ -248,21 +243,20 @@ namespace ReaderAPI.UHF
                         {
                             foreach (UHFDataHandleBase.CMDInfo cmdInfo in list)
                             {
-                                var temCmdInfo = cmdInfo;
-                                string temResultData = Encoding.ASCII.GetString(temCmdInfo.fullData);
+                                string resultData = Encoding.ASCII.GetString(cmdInfo.fullData);
                                 if (iUpgradeProgress != null)
                                 {
-                                    iUpgradeProgress.Mesage(temResultData);
+                                    iUpgradeProgress.Mesage(resultData);
                                 }
-                                LogUtils.d(TAG, "发送升级命令返回=" + temResultData);
-                                if (temResultData.Contains("success"))
+                                LogUtils.d(TAG, "发送升级命令返回=" + resultData);
+                                if (resultData.Contains("success"))
                                 {
                                     getResult = true;
                                     break;
                                 }
-                                else if (temResultData.Contains("\"state\":\"fail\""))
+                                else if (resultData.Contains("\"state\":\"fail\""))
                                 {
-                                    isFinally = false;
+                                    isUpgradeFail = false;
                                 }
                             }
                         }
@@ -287,7 +281,7 @@ namespace ReaderAPI.UHF
                     if (iUpgradeProgress != null)
                     {
                         //更新进度条
-                        int progress = (int)(progressTotal * 100) / cnt;
+                        int progress = progressTotal * 100 / cnt;
                         if (progress >= 100)
                         {
                             progress = 99;
@@ -307,14 +301,13 @@ namespace ReaderAPI.UHF
                     {
                         foreach (UHFDataHandleBase.CMDInfo cmdInfo in list)
                         {
-                            var temCmdInfo = cmdInfo;
-                            string temResultData = Encoding.ASCII.GetString(temCmdInfo.fullData);
+                            string resultData = Encoding.ASCII.GetString(cmdInfo.fullData);
                             if (iUpgradeProgress != null)
                             {
-                                iUpgradeProgress.Mesage(temResultData);
+                                iUpgradeProgress.Mesage(resultData);
                             }
-                            LogUtils.d(TAG, "result resultData=" + temResultData);
-                            if (temResultData.Contains("upgrade_result") && temResultData.Contains("success"))
+                            LogUtils.d(TAG, "result resultData=" + resultData);
+                            if (resultData.Contains("upgrade_result") && resultData.Contains("success"))
                             {
                                 //升级成功
                                 if (iUpgradeProgress != null)
@@ -323,12 +316,12 @@ namespace ReaderAPI.UHF
                                     Thread.Sleep(5000);
                                     iUpgradeProgress.Mesage("success!");
                                 }
-                                isFinally = false;
+                                isUpgradeFail = false;
                                 return true;
                             }
                             else
                             {
-                                isFinally = false;
+                                isUpgradeFail = false;
                             }
                         }
                     } 
@@ -344,7 +337,7 @@ namespace ReaderAPI.UHF
             }
             finally
             {
-                if (isFinally)
+                if (isUpgradeFail)
                 {
                     //升级失败，断开连接
                     this.DisConnect();

@@ -28,17 +28,12 @@ namespace ReaderAPI.UHF
             uhfProtocolParseA4 = new UHFProtocolParseA4();
             UHFDataHandleA4 uhfDatahandler = new UHFDataHandleA4();
             serialPortManage = new SerialPortManage(uhfDatahandler, true);
-            var sendInterface = serialPortManage as UHFSendData;
-            var gpoInterface = uhfDatahandler as IGPIO;
-            SetUHFProtocolParse(sendInterface, uhfDatahandler,uhfProtocolParseA4,gpoInterface);
+            SetUHFProtocolParse(serialPortManage, uhfDatahandler, uhfProtocolParseA4, uhfDatahandler);
             serialPortManage.ConnectionStateEvent += ConnectionStatus;
         }
         internal void ConnectionStatus(Object device, ConnectionStateEventArgs eventArgs)
         {
-            if (ConnectionStateEvent != null)
-            {
-                ConnectionStateEvent?.Invoke(device, eventArgs);
-            }
+            ConnectionStateEvent?.Invoke(device, eventArgs);
         }
         public delegate void ConnectionStateEventHandler(Object device, ConnectionStateEventArgs eventArgs);
         public event ConnectionStateEventHandler ConnectionStateEvent;
@@ -190,31 +185,31 @@ namespace ReaderAPI.UHF
                 #region 开始根据文件数据分包
                 uhfDatahandler.IsDisableParse = true;
                 uhfDatahandler.CleanAllCmd();
-                int iSplitSize = 10240;//1024*10
-                byte[] sendFileThree = new byte[iSplitSize];
+                int size = 10240;//1024*10
+                byte[] databuf = new byte[size];
 
-                int iNode = uFileSize / iSplitSize;
-                int iMode = uFileSize % iSplitSize;
-                int iSerial = 0;
-                if (iMode != 0)
+                int cnt = uFileSize / size;
+                int cnt_left = uFileSize % size;
+                int progressTotal = 0;
+                if (cnt_left != 0)
                 {
-                    iNode++;
+                    cnt++;
                 }
-                for (int i = 0; i < iNode; i++)
+                for (int i = 0; i < cnt; i++)
                 {
-                    iSerial++;
-                    if (iMode != 0 && i == iNode - 1)
+                    progressTotal++;
+                    if (cnt_left != 0 && i == cnt - 1)
                     {
-                        sendFileThree = ArrayUtils.CopyArray(receiveBytes, uFileSize - iMode, iMode);
+                        databuf = ArrayUtils.CopyArray(receiveBytes, uFileSize - cnt_left, cnt_left);
 
-                        Send(sendFileThree);
+                        Send(databuf);
 
                     }
                     else
                     {
-                        int iStart = i * iSplitSize;
-                        sendFileThree = ArrayUtils.CopyArray(receiveBytes, iStart, iSplitSize);
-                        Send(sendFileThree);
+                        int pos = i * size;
+                        databuf = ArrayUtils.CopyArray(receiveBytes, pos, size);
+                        Send(databuf);
                     }
                     bool isCheckPacket = false;
                     for (int j = 0; j < 10; j++)
@@ -259,7 +254,7 @@ namespace ReaderAPI.UHF
                     }
                     if (iUpgradeProgress != null)
                     {
-                        int progress = iSerial * 100 / iNode;
+                        int progress = progressTotal * 100 / cnt;
                         if (progress >= 100)
                         {
                             progress = 99;

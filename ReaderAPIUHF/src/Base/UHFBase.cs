@@ -220,10 +220,7 @@ namespace ReaderAPI.UHF.Base
                     if (info != null)
                     {
                         SendAntState(info);
-                        if (inventoryTagEvent != null)
-                        {
-                            inventoryTagEvent?.Invoke(null, new InventoryTagEventArgs(info));
-                        }
+                        inventoryTagEvent?.Invoke(null, new InventoryTagEventArgs(info));
                     }
                 }
                 catch (Exception ex)

@@ -26,10 +26,7 @@ namespace ReaderAPI.UHF.Serialport
 
         private void SetConnectStatus(ConnectionState state)
         {
-            if (ConnectionStateEvent != null)
-            {
-                ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
-            }
+            ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
         }
 
         public bool Open(string portName, int baudRate)

@@ -36,10 +36,7 @@ namespace ReaderAPI.UHF.TcpIp
         private void SetConnectStatus(ConnectionState state)
         {
             connectionState = state;
-            if (ConnectionStateEvent != null)
-            {
-                ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
-            }
+            ConnectionStateEvent?.Invoke(this, new ConnectionStateEventArgs(state));
         }
 
         /// <summary>
