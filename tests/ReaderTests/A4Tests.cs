@@ -77,7 +77,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A01_ConnectsAndDisconnectsWithStateEvents()
+        public void ConnectsAndDisconnectsWithStateEvents()
         {
             List<ConnectionState> states = new List<ConnectionState>();
             reader.ConnectionStateEvent += (d, e) => states.Add(e.ConnectionState);
@@ -103,7 +103,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A02_SetsAndReadsTheOutputMode()
+        public void SetsAndReadsTheOutputMode()
         {
             Connected();
             int address = -1, length = -1;
@@ -118,7 +118,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A03_FiltersTheInventory()
+        public void FiltersTheInventory()
         {
             Connected();
             Assert.True(reader.SetFilter(EpcFilter(Epc2)));
@@ -128,7 +128,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A04_InventoriesASingleTag()
+        public void InventoriesASingleTag()
         {
             UHFTAGInfo tag = Connected().InventorySingle();
             Assert.Equal(Epc1, tag.Epc);
@@ -139,7 +139,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A05_RunsAContinuousInventory()
+        public void RunsAContinuousInventory()
         {
             Connected();
             ConcurrentQueue<UHFTAGInfo> tags = new ConcurrentQueue<UHFTAGInfo>();
@@ -152,7 +152,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A06_SetsAndReadsTheAirProtocol()
+        public void SetsAndReadsTheAirProtocol()
         {
             Connected();
             Assert.True(reader.SetProtocol(1));
@@ -170,7 +170,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A07_SetsTheBeeperAndDrivesTheBuzzer()
+        public void SetsTheBeeperAndDrivesTheBuzzer()
         {
             Connected();
             InventoryBriefly();
@@ -183,7 +183,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A08_ReadsVersions()
+        public void ReadsVersions()
         {
             Connected();
             Assert.Equal("V1.2.3", reader.GetUHFFirmwareVersion());
@@ -192,14 +192,14 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A09_SwitchesTheCarrierWave()
+        public void SwitchesTheCarrierWave()
         {
             Assert.True(Connected().SetCW(1));
             Assert.True(reader.SetCW(0));
         }
 
         [Fact]
-        public void A10_SetsAndReadsTheFrequencyRegion()
+        public void SetsAndReadsTheFrequencyRegion()
         {
             Connected();
             Assert.True(reader.SetFrequencyMode(4));
@@ -207,7 +207,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A11_ReadsTheTemperature()
+        public void ReadsTheTemperature()
         {
             Assert.Equal(41, Connected().GetTemperature());
             using (Simulator cold = StartSim("a4", temperature: -12))
@@ -220,7 +220,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A12_SetsAndReadsTheRFLink()
+        public void SetsAndReadsTheRFLink()
         {
             Connected();
             Assert.True(reader.SetRFLink(3));
@@ -228,7 +228,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A13_SetsAndReadsFastID()
+        public void SetsAndReadsFastID()
         {
             Connected();
             Assert.True(reader.SetFastID(1));
@@ -236,7 +236,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A14_SetsAndReadsTagFocus()
+        public void SetsAndReadsTagFocus()
         {
             Connected();
             Assert.True(reader.SetTagfocus(1));
@@ -244,7 +244,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A15_ReadsAndWritesTagMemory()
+        public void ReadsAndWritesTagMemory()
         {
             Connected();
             Assert.Throws<ArgumentException>(() => reader.ReadData("0000", null, new MemoryEntity(3, 0, 1)));
@@ -259,7 +259,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A16_LocksAndKillsATag()
+        public void LocksAndKillsATag()
         {
             Connected();
             FilterEntity tag2 = EpcFilter(Epc2);
@@ -272,7 +272,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A17_SetsAndReadsGen2Parameters()
+        public void SetsAndReadsGen2Parameters()
         {
             Connected();
             Gen2Entity g = new Gen2Entity
@@ -289,7 +289,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A18_UpdatesTheModuleFirmware()
+        public void UpdatesTheModuleFirmware()
         {
             Connected();
             Assert.False(reader.Updating(new byte[64], 64));
@@ -300,13 +300,13 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A19_ReadsTheCalibrationVoltage()
+        public void ReadsTheCalibrationVoltage()
         {
             Assert.Equal(new byte[] { 0x0C, 0x80 }, Connected().CalibrationVoltage());
         }
 
         [Fact]
-        public void A20_Reboots()
+        public void Reboots()
         {
             Connected();
             InventoryBriefly();
@@ -314,7 +314,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A21_SetsAndReadsTheWiredNetwork()
+        public void SetsAndReadsTheWiredNetwork()
         {
             Connected();
             Assert.False(reader.SetEthernetConfigInfo(new ReaderIPConfig("")));
@@ -330,7 +330,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A22_SetsAndReadsWifi()
+        public void SetsAndReadsWifi()
         {
             Connected();
             WifiConfig wifi = new WifiConfig
@@ -351,7 +351,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A23_ReadsAndWritesTheMacAddress()
+        public void ReadsAndWritesTheMacAddress()
         {
             Assert.Equal("F0B5A1000001", Connected().ReadEthernetMac());
             Assert.False(((UHFURA4)reader).WriteEthernetMac("F0:B5:A1:2A:F1:19"));
@@ -367,7 +367,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A24_SetsAntennasAndTheirPower()
+        public void SetsAntennasAndTheirPower()
         {
             Connected();
             Assert.True(reader.SetANT(new List<AntennaState> { new AntennaState(AntennaEnum.ANT1, true), new AntennaState(AntennaEnum.ANT3, true), new AntennaState(AntennaEnum.ANT4, false) }));
@@ -378,7 +378,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A25_ReportsInputChanges()
+        public void ReportsInputChanges()
         {
             GpiLog log = new GpiLog(reader);
             Connected();
@@ -391,7 +391,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A26_DrivesTheOutputs()
+        public void DrivesTheOutputs()
         {
             GpiLog log = new GpiLog(reader);
             Connected();
@@ -405,7 +405,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void A27_UpgradesTheTcpService()
+        public void UpgradesTheTcpService()
         {
             Connected();
             ProgressLog progress = new ProgressLog();
@@ -423,7 +423,7 @@ namespace ReaderTests
             Assert.Equal("V1.2.3", reader.GetUHFFirmwareVersion());
         }
 
-        // ------------------------------------------------------------ rules the jobs rest on
+        // ------------------------------------------------------------ framing and parsing rules
 
         private static byte[] A4Frame(int cmd, params byte[] data)
         {

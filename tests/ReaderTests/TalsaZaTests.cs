@@ -41,7 +41,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T01_ConnectsAndDisconnectsOverTcp()
+        public void ConnectsAndDisconnectsOverTcp()
         {
             Assert.False(reader.Disconnect());
             Assert.False(reader.NetConnect("no address", sim.Port));
@@ -60,7 +60,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T02_ConnectsOverASerialPort()
+        public void ConnectsOverASerialPort()
         {
             using (PtyPair pty = new PtyPair())
             using (Simulator serialSim = StartSim("talsaza", pty.SimEnd))
@@ -74,7 +74,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T03_ConnectsWithoutBlockingThenUsesTheReader()
+        public void ConnectsWithoutBlockingThenUsesTheReader()
         {
             bool? result = null;
             reader.getConnectHandler = ok => result = ok;
@@ -85,7 +85,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T04_ReadsReaderInformation()
+        public void ReadsReaderInformation()
         {
             ReaderMessage m = Connected().getReaderMessage();
             Assert.True(m.IsBelievable);
@@ -99,7 +99,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T05_SetsAndReadsTheAntennaWorkMode()
+        public void SetsAndReadsTheAntennaWorkMode()
         {
             Connected();
             Assert.False(reader.SetAntenna_SingleOpration(5));
@@ -110,7 +110,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T06_SetsAndReadsPower()
+        public void SetsAndReadsPower()
         {
             Connected();
             float[] power = { 20, 21, 22, 23, 24, 25, 26, 40 };
@@ -126,7 +126,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T07_SetsAndReadsTheFrequencyTable()
+        public void SetsAndReadsTheFrequencyTable()
         {
             Connected();
             Assert.False(reader.SetFrequency(new float[] { 1000f }));
@@ -137,7 +137,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T08_SetsAndReadsTheRegion()
+        public void SetsAndReadsTheRegion()
         {
             Connected();
             Assert.False(reader.SetRegion(13));
@@ -150,7 +150,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T09_SetsAndReadsGen2Parameters()
+        public void SetsAndReadsGen2Parameters()
         {
             Connected();
             Assert.True(reader.SetGen2(new Gen2 { Q = 4, Va = 1, Se = 2, T = 1, M = 3, BL = 2, Ta = 1 }));
@@ -160,7 +160,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T10_SetsOutputsAndSeesThemOnTheInputs()
+        public void SetsOutputsAndSeesThemOnTheInputs()
         {
             Connected();
             Assert.False(reader.SetGPO(9, 1, 0));
@@ -176,7 +176,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T11_SetsAndReadsInputTriggerActions()
+        public void SetsAndReadsInputTriggerActions()
         {
             Connected();
             Assert.False(reader.SetInputGPIOaction(1, 4, new byte[] { 1 }));
@@ -203,7 +203,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T12_DrivesTheBuzzer()
+        public void DrivesTheBuzzer()
         {
             Connected();
             Assert.False(reader.SetBuzzer(true, true, -1));
@@ -212,7 +212,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T13_SavesRecoversAndResetsSettings()
+        public void SavesRecoversAndResetsSettings()
         {
             Connected();
             Assert.True(reader.SetPower(20));
@@ -225,7 +225,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T14_ReadsTheTemperature()
+        public void ReadsTheTemperature()
         {
             Assert.Equal(555, reader.GetTemperature());
             Assert.Equal(41, Connected().GetTemperature());
@@ -239,7 +239,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T15_SendsHeartbeats()
+        public void SendsHeartbeats()
         {
             Connected();
             Assert.True(reader.SetHeartbeat(1, 1));
@@ -249,7 +249,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T16_InventoriesASingleTag()
+        public void InventoriesASingleTag()
         {
             Connected();
             TagInfo t = reader.TagSingleInventory(50);
@@ -261,7 +261,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T17_InventoriesTagsForATimeSpan()
+        public void InventoriesTagsForATimeSpan()
         {
             Connected();
             Assert.Equal(new[] { Epc1, Epc2 }, reader.TagTimeSpanInventory(100).Select(t => t.EPCstring).OrderBy(x => x));
@@ -270,7 +270,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T18_ReadsWritesBlockWritesAndErasesTagMemory()
+        public void ReadsWritesBlockWritesAndErasesTagMemory()
         {
             Connected();
             SelectPlan sel = SelectEpc(Epc2);
@@ -285,7 +285,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T19_LocksAndKillsATag()
+        public void LocksAndKillsATag()
         {
             Connected();
             SelectPlan sel = SelectEpc(Epc2);
@@ -298,7 +298,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T20_RunsAContinuousInventory()
+        public void RunsAContinuousInventory()
         {
             Connected();
             Assert.True(reader.SetAntenna_MultOpration(new byte[] { 1, 2 }));
@@ -317,7 +317,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T21_SwitchesTheCarrier()
+        public void SwitchesTheCarrier()
         {
             Connected();
             Assert.True(reader.RFsignalStart());
@@ -326,7 +326,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T22_InventoriesAndReadsData()
+        public void InventoriesAndReadsData()
         {
             Connected();
             ReadPlan user = new ReadPlan { Bank = 3, WordLength = 2 };
@@ -351,7 +351,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T23_InventoriesAndWritesData()
+        public void InventoriesAndWritesData()
         {
             Connected();
             byte[] pwd = Hex(Access2);
@@ -375,7 +375,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T24_SendsTheFirmwareUpgradeCommands()
+        public void SendsTheFirmwareUpgradeCommands()
         {
             using (PtyPair pty = new PtyPair())
             using (Simulator serialSim = StartSim("talsaza", pty.SimEnd))
@@ -402,7 +402,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T25_DecodesAString()
+        public void DecodesAString()
         {
             byte[] key = Encoding.Unicode.GetBytes("XXXX");
             using (DES des = DES.Create())
@@ -414,7 +414,7 @@ namespace ReaderTests
         }
 
         [Fact]
-        public void T26_TranslatesStatusCodes()
+        public void TranslatesStatusCodes()
         {
             Assert.Equal("成功", reader.StatusCodeTranslate(true, 0x00));
             Assert.Equal("没有标签返回", reader.StatusCodeTranslate(true, 0x40));
